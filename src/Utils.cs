@@ -44,9 +44,8 @@ public static class Utils
         closeBtn.Width = 20;
         closeBtn.Height = 20;
         closeBtn.Image = Resources.form_close;
-        // X is f.Width - 5, so with a 20-pixel button most of it lies past the right edge of the
-        // form.
-        closeBtn.Location = new Point(f.Width - 5, 5);
+        // The whole button sits in the top-right corner, 5 pixels from the right edge and the top.
+        closeBtn.Location = new Point(f.Width - closeBtn.Width - 5, 5);
         closeBtn.Click += (_,_) =>
         {
             closeAction.Invoke();
@@ -244,9 +243,7 @@ public static class Utils
             // The cast assumes ExceptionObject is an Exception; a non-Exception throw from other
             // code would make this handler itself throw.
             var ex = (Exception)e.ExceptionObject;
-            // This overload formats the whole ExceptionObject, type and message included, whereas
-            // the default handler shows only Message.
-            var message = $"发生错误: {e.ExceptionObject}\n\n" +
+            var message = $"发生错误: {ex.Message}\n\n" +
                           $"堆栈跟踪:\n{ex.StackTrace}";
             onException.Invoke(message);
         };
