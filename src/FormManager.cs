@@ -76,8 +76,8 @@ public class FormManager
     {
         if (_currentForm is { IsDisposed: false })
         {
-            _container.Controls.Remove(_currentForm);
             _currentForm.Hide();
+            _container.Controls.Remove(_currentForm);
         }
         _currentForm = null;
     }
