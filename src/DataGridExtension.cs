@@ -59,6 +59,7 @@ public static class DataGridExtension
         //表头样式
         dg.ColumnHeadersDefaultCellStyle = new DataGridViewCellStyle
         {
+            Font = dg.Font,
             BackColor = SystemColors.Control,
             ForeColor = SystemColors.WindowText,
             SelectionBackColor = SystemColors.Control,
@@ -67,6 +68,7 @@ public static class DataGridExtension
         //单元格样式
         dg.DefaultCellStyle = new DataGridViewCellStyle
         {
+            Font = dg.Font,
             BackColor = BackgroundColor,
             ForeColor = Color.WhiteSmoke,
             SelectionForeColor = Color.WhiteSmoke,
