@@ -4,8 +4,6 @@ namespace WinForm.Core.Tests;
 
 public class ViewsManagerTests
 {
-    private static string Key<T>(string? id = null) => typeof(T).FullName + (id == null ? "" : "_" + id);
-
     [Fact]
     public void ChangeViewShowsCachedViewsInThePanel()
     {
@@ -21,7 +19,7 @@ public class ViewsManagerTests
         Assert.Equal((false, true), (first.Visible, second.Visible));
         Assert.Same(panel, second.Parent);
         Assert.Same(second, views.GetView<ViewA>("2"));
-        Assert.Same(first, views.GetCachedForm(Key<ViewA>()));
+        Assert.Same(first, views.GetCachedForm(typeof(ViewA).FullName!));
         Assert.Null(views.GetView<ViewB>());
     }
 
