@@ -122,21 +122,25 @@ public static class ControlExtension
         private static Region CreateRoundedRegion(Size size, int[] cornerRadius)
         {
             // Arcs are added clockwise from the left edge; GraphicsPath joins each arc to the next
-            // with a straight line, forming the edges.
+            // with a straight line, forming the edges; a zero value leaves a square corner.
             using var path = new GraphicsPath();
             
             // 添加左上角圆弧
-            path.AddArc(0, 0, cornerRadius[0], cornerRadius[0], 180, 90);
+            if (cornerRadius[0] == 0) path.AddLine(0, 0, 0, 0);
+            else path.AddArc(0, 0, cornerRadius[0], cornerRadius[0], 180, 90);
             
             // 添加右上角圆弧
-            path.AddArc(size.Width - cornerRadius[1], 0, cornerRadius[1], cornerRadius[1], 270, 90);
+            if (cornerRadius[1] == 0) path.AddLine(size.Width, 0, size.Width, 0);
+            else path.AddArc(size.Width - cornerRadius[1], 0, cornerRadius[1], cornerRadius[1], 270, 90);
             
             // 添加右下角圆弧
-            path.AddArc(size.Width - cornerRadius[2], size.Height - cornerRadius[2], 
+            if (cornerRadius[2] == 0) path.AddLine(size.Width, size.Height, size.Width, size.Height);
+            else path.AddArc(size.Width - cornerRadius[2], size.Height - cornerRadius[2], 
                 cornerRadius[2], cornerRadius[2], 0, 90);
             
             // 添加左下角圆弧
-            path.AddArc(0, size.Height - cornerRadius[3], cornerRadius[3], cornerRadius[3], 90, 90);
+            if (cornerRadius[3] == 0) path.AddLine(0, size.Height, 0, size.Height);
+            else path.AddArc(0, size.Height - cornerRadius[3], cornerRadius[3], cornerRadius[3], 90, 90);
             
             // 封闭路径
             path.CloseFigure();

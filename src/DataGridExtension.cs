@@ -53,7 +53,7 @@ public static class DataGridExtension
         dg.AllowUserToAddRows = false;
         dg.AllowUserToDeleteRows = false;
         dg.AllowUserToResizeRows = false;
-        dg.BackColor = BackgroundColor;
+        dg.BackgroundColor = BackgroundColor;
         //单行选中
         dg.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
         //表头样式

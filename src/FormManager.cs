@@ -9,6 +9,7 @@ public class FormManager
     private readonly Panel _container;
     private readonly Dictionary<Type, Lazy<Form>> _formsDict = new();
     private Form? _currentForm;
+    private bool _currentIsUncached;
 
     public FormManager(Panel container)
     {
@@ -28,13 +29,15 @@ public class FormManager
     {
         Form formToShow;
 
-        if (useCache && _formsDict.TryGetValue(typeof(T), out var cachedForm))
+        // A cached form that was closed or disposed is replaced by a new one.
+        if (useCache && _formsDict.TryGetValue(typeof(T), out var cachedForm)
+            && !(cachedForm.IsValueCreated && cachedForm.Value.IsDisposed))
             formToShow = cachedForm.Value;
         else
         {
             formToShow = CreateForm<T>();
             // The already created instance is wrapped so later cached shows reuse it instead of
-            // calling CreateForm again.
+            // calling CreateForm again; an uncached form is disposed when it is replaced.
             if (useCache) _formsDict[typeof(T)] = new Lazy<Form>(() => formToShow);
         }
 
@@ -47,6 +50,7 @@ public class FormManager
         ClearCurrentForm();
         ConfigureForm(formToShow);
         _currentForm = formToShow;
+        _currentIsUncached = !useCache;
         _container.Controls.Add(formToShow);
         formToShow.Show();
     }
@@ -74,12 +78,15 @@ public class FormManager
 
     private void ClearCurrentForm()
     {
-        if (_currentForm is { IsDisposed: false })
+        var form = _currentForm;
+        if (form is { IsDisposed: false })
         {
-            _currentForm.Hide();
-            _container.Controls.Remove(_currentForm);
+            form.Hide();
+            _container.Controls.Remove(form);
+            if (_currentIsUncached) form.Dispose();
         }
         _currentForm = null;
+        _currentIsUncached = false;
     }
 
     private void Container_ControlAdded(object? sender, ControlEventArgs e)

@@ -171,22 +171,26 @@ public static class Utils
     private static Region CreateRoundedRegion(Size size, int[] cornerRadius)
     {
         // Order is top-left, top-right, bottom-right, bottom-left; each value is the arc's width
-        // and height, so a value of 8 gives a 4-pixel radius.
+        // and height, so a value of 8 gives a 4-pixel radius and 0 a square corner.
         if (cornerRadius.Length != 4)
             throw new ArgumentException("cornerRadius 必须是长度为 4 的数组，分别代表左上、右上、右下、左下的圆角半径。");
 
-        var path = new System.Drawing.Drawing2D.GraphicsPath();
+        using var path = new System.Drawing.Drawing2D.GraphicsPath();
 
         // Arcs are added clockwise starting at 180 degrees; CloseFigure joins the last arc back to
         // the first, and the straight edges are implied between arcs.
-        path.AddArc(0, 0, cornerRadius[0], cornerRadius[0], 180, 90);
+        if (cornerRadius[0] == 0) path.AddLine(0, 0, 0, 0);
+        else path.AddArc(0, 0, cornerRadius[0], cornerRadius[0], 180, 90);
         
-        path.AddArc(size.Width - cornerRadius[1], 0, cornerRadius[1], cornerRadius[1], 270, 90);
+        if (cornerRadius[1] == 0) path.AddLine(size.Width, 0, size.Width, 0);
+        else path.AddArc(size.Width - cornerRadius[1], 0, cornerRadius[1], cornerRadius[1], 270, 90);
         
-        path.AddArc(size.Width - cornerRadius[2], size.Height - cornerRadius[2], 
+        if (cornerRadius[2] == 0) path.AddLine(size.Width, size.Height, size.Width, size.Height);
+        else path.AddArc(size.Width - cornerRadius[2], size.Height - cornerRadius[2], 
             cornerRadius[2], cornerRadius[2], 0, 90);
         
-        path.AddArc(0, size.Height - cornerRadius[3], cornerRadius[3], cornerRadius[3], 90, 90);
+        if (cornerRadius[3] == 0) path.AddLine(0, size.Height, 0, size.Height);
+        else path.AddArc(0, size.Height - cornerRadius[3], cornerRadius[3], cornerRadius[3], 90, 90);
         
         path.CloseFigure();
 
@@ -296,11 +300,10 @@ public static class Utils
     /// </summary>
     /// <param name="c"></param>
     /// <returns></returns>
-    public static int GetDpiScale(this Control c)
+    public static float GetDpiScale(this Control c)
     {
         using var graphics = c.CreateGraphics();
-        // Integer truncation: at 144 DPI the ratio 1.5 becomes 1, and only whole multiples of 96
-        // give a scale above 1.
-        return (int)(graphics.DpiX / 96f);
+        // At 144 DPI the ratio is 1.5.
+        return graphics.DpiX / 96f;
     }
 }

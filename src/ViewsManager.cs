@@ -69,8 +69,8 @@ public class ViewsManager : IViewsManager, IDisposable
         }
         else
         {
-            // With useCache false a fresh form is built every call and kept out of the cache, so
-            // nothing here disposes it later.
+            // With useCache false a fresh form is built every call and kept out of the cache;
+            // ShowForm disposes it once another view replaces it.
             form = new T();
             formInitializer?.Invoke((T)form);
             if (useCache)
@@ -116,8 +116,9 @@ public class ViewsManager : IViewsManager, IDisposable
             var formType = form.GetType();
             var key = instanceId == null ? formType.FullName ?? formType.Name : $"{formType.FullName}_{instanceId}";
             
-            // Indexer assignment replaces any form already cached under the same key without
-            // disposing it.
+            // A different form already cached under the same key is disposed, unless it is
+            // shown; then it is disposed when another view replaces it.
+            if (_formsDictionary.TryGetValue(key, out var old) && old != form && old != _currentForm) old.Dispose();
             _formsDictionary[key] = form;
             Logger.Log.Info("ViewManager 初始化视图 " + formType.Name + " 成功.");
         } 
@@ -161,9 +162,10 @@ public class ViewsManager : IViewsManager, IDisposable
         {
             if (_currentForm != null && !_currentForm.IsDisposed)
             {
-                // The previous form is hidden but left in the panel's controls, so switching back
-                // only needs Show and BringToFront.
+                // A cached previous form is hidden but left in the panel's controls, so switching
+                // back only needs Show and BringToFront; an uncached one is disposed.
                 _currentForm.Hide();
+                if (!_formsDictionary.ContainsValue(_currentForm)) _currentForm.Dispose();
             }
             
             _currentForm = form;

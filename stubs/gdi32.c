@@ -1,6 +1,7 @@
 /* Stand-in for Windows' Gdi32.dll, built into libGdi32.so for Mono and linked with libgdiplus.
  * CreateRoundRectRgn builds the rounded rectangle as a libgdiplus region, which Mono's
- * Region.FromHrgn takes as its HRGN. */
+ * Region.FromHrgn takes as its HRGN (and copies); DeleteObject deletes such a region, the only
+ * object made here. */
 #include <stddef.h>
 
 typedef struct GpPath GpPath;
@@ -11,6 +12,7 @@ int GdipAddPathArcI(GpPath *path, int x, int y, int width, int height, float sta
 int GdipClosePathFigure(GpPath *path);
 int GdipCreateRegionPath(GpPath *path, GpRegion **region);
 int GdipDeletePath(GpPath *path);
+int GdipDeleteRegion(GpRegion *region);
 
 GpRegion *CreateRoundRectRgn(int left, int top, int right, int bottom, int width, int height)
 {
@@ -26,4 +28,9 @@ GpRegion *CreateRoundRectRgn(int left, int top, int right, int bottom, int width
     GdipCreateRegionPath(path, &region);
     GdipDeletePath(path);
     return region;
+}
+
+int DeleteObject(GpRegion *region)
+{
+    return GdipDeleteRegion(region) == 0;
 }

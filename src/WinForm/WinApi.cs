@@ -34,11 +34,17 @@ public class WinApi
         int nHeightEllipse  
     );  
 
+    [DllImport("Gdi32.dll")]
+    public static extern bool DeleteObject(IntPtr hObject);
+
     public static void MakeRound(Control target, int radius = 20)
     {
         // Width and height of the ellipse are both radius, so the visible corner curve is
-        // radius/2; the region takes the current size and is not updated on resize.
-        target.Region=Region.FromHrgn(CreateRoundRectRgn(0, 0, target.Width, target.Height, radius, radius));    //圆角处理  
+        // radius/2; the region takes the current size and is not updated on resize. FromHrgn
+        // copies the region, so the handle is deleted after it.
+        var hRgn = CreateRoundRectRgn(0, 0, target.Width, target.Height, radius, radius);
+        target.Region=Region.FromHrgn(hRgn);    //圆角处理  
+        DeleteObject(hRgn);
         
     }
     

@@ -75,6 +75,11 @@ public class ControlExtensionTests
         AssertRounded(user);
 
         Assert.Throws<ArgumentException>(() => Utils.SetRoundedCorners(panel, new[] { 10, 10 }));
+
+        panel.SetRoundedCorners(new[] { 0, 10, 10, 10 });
+        Assert.True(panel.Region.IsVisible(0, 0));
+        Utils.SetRoundedCorners(panel, new[] { 0, 10, 10, 10 });
+        Assert.True(panel.Region.IsVisible(0, 0));
     }
 
     [Fact]

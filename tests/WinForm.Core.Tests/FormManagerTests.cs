@@ -25,6 +25,10 @@ public class FormManagerTests
         manager.ShowForm<ViewA>();
         Assert.Same(first, Assert.Single(panel.Controls.Cast<Control>()));
         Assert.False(first.TopLevel);
+
+        first.Dispose();
+        manager.ShowForm<ViewA>();
+        Assert.False(Assert.IsType<ViewA>(Assert.Single(panel.Controls.Cast<Control>())).IsDisposed);
     }
 
     [Fact]
@@ -38,7 +42,10 @@ public class FormManagerTests
         manager.ShowForm<ViewB>();
         Assert.Same(cached, panel.Controls[0]);
         manager.ShowForm<ViewB>(useCache: false);
-        Assert.NotSame(cached, Assert.Single(panel.Controls.Cast<Control>()));
+        var fresh = Assert.Single(panel.Controls.Cast<Control>());
+        Assert.NotSame(cached, fresh);
+        manager.ShowForm<ViewA>();
+        Assert.True(fresh.IsDisposed);
     }
 
     [Fact]

@@ -34,6 +34,6 @@ public class UtilsTests
     public void DpiScaleIsOneAtNinetySixDpi()
     {
         using var form = new Form();
-        Assert.Equal(1, form.GetDpiScale());
+        Assert.Equal(1f, form.GetDpiScale());
     }
 }

@@ -38,6 +38,7 @@ public class ViewsManagerTests
 
         var fresh = views.ChangeView<ViewB>(useCache: false);
         Assert.NotSame(fresh, views.ChangeView<ViewB>(useCache: false));
+        Assert.True(fresh.IsDisposed);
         Assert.Null(views.GetView<ViewB>());
     }
 
