@@ -67,7 +67,7 @@ public static class Utils
                 // Releasing capture and posting a caption hit-test to the form lets Windows run
                 // its own drag loop, so a borderless form moves by dragging the panel.
                 WinApi.ReleaseCapture();
-                WinApi.SendMessage(form.Handle, 0xA1, 0x2, 0);
+                WinApi.SendMessage(form.Handle, WinApi.WM_NCLBUTTONDOWN, WinApi.HT_CAPTION, 0);
             }
         };
     }
