@@ -57,10 +57,10 @@ public static class Utils
     /// 使用手动拖动移动窗口
     /// </summary>
     /// <param name="form">目标窗口</param>
-    /// <param name="userControl">按住拖动鼠标的控件</param>
-    public static void UseManualDragMove(Form form, Panel userControl)
+    /// <param name="panel">按住拖动鼠标的控件</param>
+    public static void UseManualDragMove(Form form, Panel panel)
     {
-        userControl.MouseMove += (sender, args) =>
+        panel.MouseMove += (sender, args) =>
         {
             if (args.Button == MouseButtons.Left)
             {
