@@ -10,8 +10,7 @@ public static class LabelExtension
         string? text = val?.ToString();
         if (text == null)
             text = string.Empty;
-        string value = text;
         // Assigned directly, so this must run on the UI thread.
-        control.Text = value;
+        control.Text = text;
     }
 }
