@@ -57,13 +57,12 @@ public class FormManager
 
     private T CreateForm<T>() where T : Form, new()
     {
-        var form = new T
+        return new T
         {
             TopLevel = false,
             FormBorderStyle = FormBorderStyle.None,
             Dock = DockStyle.Fill
         };
-        return form;
     }
 
     private void ConfigureForm(Form form)
