@@ -8,7 +8,7 @@ namespace WinForm.Core;
 public class ViewsManager : IViewsManager, IDisposable
 {
     // 窗体容器
-    private readonly Panel _container = null!;
+    private readonly Panel _container;
     /// <summary>
     /// Keys are the type's FullName, or FullName_instanceId for named instances, so one type can
     /// have several cached instances.
