@@ -14,7 +14,7 @@ public static class DataGridExtension
         get
         {
             // Shared by the cell, header and background colors of both styles.
-            return Color.FromArgb(36, 59, 118);
+            return Styles.SolleraColor.Brand;
         }
     }
     /// <summary>
